@@ -67,7 +67,11 @@ public class BAInAppPurchase : MonoBehaviour
 			AndroidInAppPurchaseManager.ActionBillingSetupFinished += OnBillingConnected;
 			AndroidInAppPurchaseManager.Client.Connect();
 
-			
+			IOSInAppPurchaseManager.OnStoreKitInitComplete += OnStoreKitInitComplete;
+			IOSInAppPurchaseManager.OnTransactionComplete += OnTransactionComplete;
+			IOSInAppPurchaseManager.OnRestoreComplete += OnRestoreComplete;
+			IOSInAppPurchaseManager.OnVerificationComplete += HandleOnVerificationComplete;
+			IOSInAppPurchaseManager.Instance.LoadStore();
 			IsInitialized = true;
 		}
 		

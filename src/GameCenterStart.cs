@@ -130,6 +130,8 @@ public class GameCenterStart : MonoBehaviour {
 			GooglePlayConnection.ActionPlayerDisconnected += OnPlayerDisconnected;
 
 			GooglePlayManager.ActionAchievementsLoaded += OnAchievementsLoaded; // to track achievements
+			GameCenterManager.OnAuthFinished += OnAuthFinished;
+			GameCenterManager.init();
 			//reloading already loaded game data
 			if(GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED) {
 				OnPlayerConnected();
@@ -208,9 +210,9 @@ public class GameCenterStart : MonoBehaviour {
 			break;
 		case "highjump":
 			// Metres are sent as whole centimetres: 7.856 m becomes 785.6, and the int cast
-			// truncates it to 785. The same scaling is used for every distance case below.
-			score *= 100;
-			GooglePlayManager.Instance.SubmitScoreById("LEADERBOARD_ID_HIGHJUMP", (int) score);
+			// truncates it to 785. The same scaling is used for every distance case below; the
+			// panel keeps metres.
+			GooglePlayManager.Instance.SubmitScoreById(leaderboardId_highjump, (int) (score * 100));
 			// Before any board has loaded, the score is still submitted but the panel stays as it
 			// is.
 			if(loadedLeaderboard_highjump != null)
@@ -254,8 +256,7 @@ public class GameCenterStart : MonoBehaviour {
 			}
 			break;
 		case "longjump":
-			score *= 100;
-			GooglePlayManager.Instance.SubmitScoreById("LEADERBOARD_ID_LONGJUMP", (int) score);
+			GooglePlayManager.Instance.SubmitScoreById(leaderboardId_longjump, (int) (score * 100));
 			if(loadedLeaderboard_longjump != null)
 			{
 				if( score > scores_longjump[0])
@@ -295,8 +296,7 @@ public class GameCenterStart : MonoBehaviour {
 			
 			break;
 		case "javelin":
-			score *= 100;
-			GooglePlayManager.Instance.SubmitScoreById("LEADERBOARD_ID_JAVELIN", (int) score);
+			GooglePlayManager.Instance.SubmitScoreById(leaderboardId_javelin, (int) (score * 100));
 			if(loadedLeaderboard_javelin != null)
 			{
 				if( score > scores_javelin[0])
@@ -335,8 +335,7 @@ public class GameCenterStart : MonoBehaviour {
 			}
 			break;
 		case "hammer":
-			score *= 100;
-			GooglePlayManager.Instance.SubmitScoreById("LEADERBOARD_ID_HAMMER", (int) score);
+			GooglePlayManager.Instance.SubmitScoreById(leaderboardId_hammer, (int) (score * 100));
 			if(loadedLeaderboard_hammer != null)
 			{
 				if( score > scores_hammer[0])
@@ -375,8 +374,7 @@ public class GameCenterStart : MonoBehaviour {
 			}
 			break;
 		case "discus":
-			score *= 100;
-			GooglePlayManager.Instance.SubmitScoreById("LEADERBOARD_ID_DISCUS", (int) score);
+			GooglePlayManager.Instance.SubmitScoreById(leaderboardId_discus, (int) (score * 100));
 			if(loadedLeaderboard_discus != null)
 			{
 				if( score > scores_discus[0])
@@ -415,8 +413,7 @@ public class GameCenterStart : MonoBehaviour {
 			}
 			break;
 		case "shotput":
-			score *= 100;
-			GooglePlayManager.Instance.SubmitScoreById("LEADERBOARD_ID_SHOTPUT", (int) score);
+			GooglePlayManager.Instance.SubmitScoreById(leaderboardId_shotput, (int) (score * 100));
 			if(loadedLeaderboard_shotput != null)
 			{
 				if( score > scores_shotput[0])
@@ -460,9 +457,9 @@ public class GameCenterStart : MonoBehaviour {
 			{
 				return;
 			}
-			// Seconds are sent as milliseconds: 10.254 s becomes 10254 after truncation.
-			score *= 1000;
-			GooglePlayManager.Instance.SubmitScoreById("LEADERBOARD_ID_100M", (int) score);
+			// Seconds are sent as milliseconds: 10.254 s becomes 10254 after truncation; the panel
+			// keeps seconds, and loaded times are read back with /1000f.
+			GooglePlayManager.Instance.SubmitScoreById(leaderboardId_100m, (int) (score * 1000));
 			if(loadedLeaderboard_100m != null)
 			{
 				// Timed events rank lower values first, so these comparisons use "<" where the
@@ -508,8 +505,7 @@ public class GameCenterStart : MonoBehaviour {
 			{
 				return;
 			}
-			score *= 1000;
-			GooglePlayManager.Instance.SubmitScoreById("LEADERBOARD_ID_110M", (int) score);
+			GooglePlayManager.Instance.SubmitScoreById(leaderboardId_110m, (int) (score * 1000));
 			if(loadedLeaderboard_110m != null)
 			{
 				if( score < scores_110m[0])
@@ -835,7 +831,7 @@ public class GameCenterStart : MonoBehaviour {
 				GPScore score = loadedLeaderboard_100m.GetScore(i , GPBoardTimeSpan.ALL_TIME, displayCollection);
 				// A missing rank leaves whatever that slot already held.
 				if(score != null) {
-					scores_100m[i-1] = score.LongScore/100f;
+					scores_100m[i-1] = score.LongScore/1000f;
 					
 					GooglePlayerTemplate player = GooglePlayManager.Instance.GetPlayerById(score.PlayerId);
 					// If the player's profile is not known yet, the score is updated but the old
@@ -849,7 +845,7 @@ public class GameCenterStart : MonoBehaviour {
 			if (loadedLeaderboard_100m.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, displayCollection) != null)
 			{
 				GPScore score = loadedLeaderboard_100m.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, displayCollection);
-				scores_100m[3] = score.LongScore/100f;
+				scores_100m[3] = score.LongScore/1000f;
 				setCurrentPlayerRank(leaderboardMode,score.Rank);
 			}
 
@@ -862,7 +858,7 @@ public class GameCenterStart : MonoBehaviour {
 			for (int i = 1; i < 4; i++) {
 				GPScore score = loadedLeaderboard_110m.GetScore(i , GPBoardTimeSpan.ALL_TIME, displayCollection);
 				if(score != null) {
-					scores_110m[i-1] = score.LongScore/100f;
+					scores_110m[i-1] = score.LongScore/1000f;
 					
 					GooglePlayerTemplate player = GooglePlayManager.Instance.GetPlayerById(score.PlayerId);
 					if(player != null) {
@@ -873,7 +869,7 @@ public class GameCenterStart : MonoBehaviour {
 			if (loadedLeaderboard_110m.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, displayCollection) != null)
 			{
 				GPScore score = loadedLeaderboard_110m.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, displayCollection);
-				scores_110m[3] = score.LongScore/100f;
+				scores_110m[3] = score.LongScore/1000f;
 				setCurrentPlayerRank(leaderboardMode,score.Rank);
 			}
 

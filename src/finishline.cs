@@ -387,6 +387,21 @@ public class finishline : MonoBehaviour {
 		AnimAthleteFunc.highJumpFinished += new AnimAthleteFunc.highJumpEndHandler(throwDis);
 		
 		gameOverScript.resetAttemptUI += new gameOverScript.resetAttemptUIHandler(resetAttempts);
+		EventCreator.falseStartCountFunc += new EventCreator.falseStarteventEventHandler(attemptColor);
+	}
+	//*************************
+	
+	//*************************
+	// qualColor 1 (a false start or a failed attempt) and 2 (a qualifying one) colour that slot;
+	// reset clears the colours.
+	void attemptColor(int attempt, int qualColor, bool reset) {
+		Text[] slots = { attemptone, attempttwo, attemptthree };
+		if (reset) {
+			foreach (Text slot in slots)
+				slot.color = new Color(1f, 1f, 1f, 1f);
+			return;
+		}
+		slots[attempt].color = qualColor == 1 ? new Color(1f, 0f, 0f, 1f) : new Color(0f, 1f, 0f, 1f);
 	}
 	//*************************
 	
