@@ -248,8 +248,8 @@ public class Scene
 		c.hammerDiff = 16f;
 		c.javDiff = 1f;
 
-		l.highjumpMax = 2.5f;
-		l.highjumpMin = 1.5f;
+		l.highjumpMax = 2.475f;
+		l.highjumpMin = 1.525f;
 		l.HJHeightAdj = 0.3f;
 		l.difficulty = 4f;
 		l.cpuPos = cpuPos;
