@@ -6,8 +6,7 @@ public class FlowTests
 	// A 100m run too slowly for the mark ends the event.
 	static void FailTheSprint(Game g)
 	{
-		for (int i = 0; i < 400 && !finishline.startmyRace; i++) g.Do("wait 0.02");
-		for (int i = 0; i < 2000 && finishline.startmyRace; i++) g.Taps(1, 0.25f);
+		g.Race(0.25f);
 		Assert.True(gameOverScript.gameOver);
 	}
 
@@ -113,8 +112,7 @@ public class FlowTests
 		using (Game g = new Game())
 		{
 			g.Goto("100m");
-			for (int i = 0; i < 400 && !finishline.startmyRace; i++) g.Do("wait 0.02");
-			for (int i = 0; i < 2000 && finishline.startmyRace; i++) g.Taps(1, 0.05f);
+			g.Race(0.05f);
 			string score = Game.Text("Score").Substring(3);
 			Assert.Equal(7, score.Length);
 			Assert.Equal("HI " + score, Game.Text("HighScore"));

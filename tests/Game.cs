@@ -82,6 +82,15 @@ public sealed class Game : IDisposable
 		for (int i = 0; i < taps; i++) Do("tap", "move " + (dx / taps).ToString(CultureInfo.InvariantCulture) + step + every.ToString(CultureInfo.InvariantCulture));
 	}
 
+	public static readonly Color Green = new Color(0f, 1f, 0f, 1f), Red = new Color(1f, 0f, 0f, 1f);
+
+	// Waits for the start signal of a race, then taps until the runner crosses the line.
+	public void Race(float tapEvery)
+	{
+		for (int i = 0; i < 400 && !finishline.startmyRace; i++) Do("wait 0.02");
+		for (int i = 0; i < 2000 && finishline.startmyRace; i++) Taps(1, tapEvery);
+	}
+
 	public static GameObject Find(string name)
 	{
 		return Engine.Objects().Find(g => g.name == name);
@@ -90,6 +99,18 @@ public sealed class Game : IDisposable
 	public static string Text(string name)
 	{
 		return Find(name).GetComponent<Text>().text;
+	}
+
+	public static Color Colour(string name)
+	{
+		return Find(name).GetComponent<Text>().color;
+	}
+
+	// An attempt slot's distance.
+	public static float Metres(string slot)
+	{
+		Assert.EndsWith("M", Text(slot));
+		return float.Parse(Text(slot).TrimEnd('M'), CultureInfo.InvariantCulture);
 	}
 
 	public void Dispose()

@@ -41,7 +41,7 @@ public class GooglePlayTests
 			Assert.Equal(jump, Game.Text("Row1Score"));
 			Assert.Equal("1. Player", Game.Text("OwnRow"));
 			g.Do("click GameCenter loadLeaderBoards");
-			float metres = float.Parse(jump.TrimEnd('M'), System.Globalization.CultureInfo.InvariantCulture);
+			float metres = Game.Metres("AttemptOne");
 			string board = g.Lines.Find(l => l.StartsWith("Leaderboard leaderboard_long_jump: 1. Player "));
 			Assert.InRange(long.Parse(board.Substring(board.LastIndexOf(' ') + 1)), metres * 100 - 1, metres * 100 + 1);
 		}
@@ -82,8 +82,7 @@ public class GooglePlayTests
 		{
 			g.Do("click GameCenter ConncetButtonPress");
 			g.Goto("100m");
-			for (int i = 0; i < 400 && !finishline.startmyRace; i++) g.Do("wait 0.02");
-			for (int i = 0; i < 2000 && finishline.startmyRace; i++) g.Taps(1, 0.02f);
+			g.Race(0.02f);
 			Assert.Contains("Achievement unlocked: ACHIEVEMENT_ID_SPRINT_WR", g.Lines);
 		}
 	}

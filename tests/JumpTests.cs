@@ -4,8 +4,6 @@ using Xunit;
 
 public class JumpTests
 {
-	static readonly Color green = new Color(0f, 1f, 0f, 1f), red = new Color(1f, 0f, 0f, 1f);
-
 	[Fact]
 	public void ALongJumpFromTheBoardLandsInTheSandAndQualifies()
 	{
@@ -18,9 +16,8 @@ public class JumpTests
 			g.Do("press", "wait 0.5", "release");
 			Assert.True(AnimAthleteFunc.longjumped);
 			g.Do("wait 3");
-			float jump = float.Parse(Game.Text("AttemptOne").TrimEnd('M'), System.Globalization.CultureInfo.InvariantCulture);
-			Assert.InRange(jump, 6f, 9f);
-			Assert.Equal(green, Game.Find("AttemptOne").GetComponent<Text>().color);
+			Assert.InRange(Game.Metres("AttemptOne"), 6f, 9f);
+			Assert.Equal(Game.Green, Game.Colour("AttemptOne"));
 			Assert.Single(GameObject.FindGameObjectsWithTag("implementHit"));
 			Assert.True(eventListener.myPlayer.GetComponent<Animator>().GetBool("longjumpland"));
 		}
@@ -35,7 +32,7 @@ public class JumpTests
 			g.Do("state Running");
 			g.RunUp(0f, -32f, 50, 0.06f);
 			Assert.Equal("0.00M", Game.Text("AttemptOne"));
-			Assert.Equal(red, Game.Find("AttemptOne").GetComponent<Text>().color);
+			Assert.Equal(Game.Red, Game.Colour("AttemptOne"));
 		}
 	}
 
@@ -75,7 +72,7 @@ public class JumpTests
 			HighJump(g);
 			Assert.Contains("CLEARED HEIGHT!!", g.Lines);
 			Assert.Equal("1.85M", Game.Text("AttemptOne"));
-			Assert.Equal(green, Game.Find("AttemptOne").GetComponent<Text>().color);
+			Assert.Equal(Game.Green, Game.Colour("AttemptOne"));
 		}
 	}
 
@@ -88,7 +85,7 @@ public class JumpTests
 			g.Do("click Bar OnJointBreak 1000");
 			HighJump(g);
 			Assert.Equal("0.00M", Game.Text("AttemptOne"));
-			Assert.Equal(red, Game.Find("AttemptOne").GetComponent<Text>().color);
+			Assert.Equal(Game.Red, Game.Colour("AttemptOne"));
 		}
 	}
 

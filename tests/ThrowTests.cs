@@ -5,20 +5,6 @@ using Xunit;
 
 public class ThrowTests
 {
-	static readonly Color green = new Color(0f, 1f, 0f, 1f), red = new Color(1f, 0f, 0f, 1f);
-
-	static float Metres(string slot)
-	{
-		string text = Game.Text(slot);
-		Assert.EndsWith("M", text);
-		return float.Parse(text.TrimEnd('M'), CultureInfo.InvariantCulture);
-	}
-
-	static Color Colour(string slot)
-	{
-		return Game.Find(slot).GetComponent<Text>().color;
-	}
-
 	// Taps through the five-second countdown, picks an angle and releases the implement.
 	static void Put(Game g, string ev, float every)
 	{
@@ -45,14 +31,14 @@ public class ThrowTests
 			g.Do("anim shotputEvent 0");
 			Assert.Equal(1f, Time.timeScale);
 			g.Do("wait 4");
-			float best = Metres("AttemptOne");
+			float best = Game.Metres("AttemptOne");
 			Assert.True(best > 17f);
-			Assert.Equal(green, Colour("AttemptOne"));
+			Assert.Equal(Game.Green, Game.Colour("AttemptOne"));
 			Assert.Single(GameObject.FindGameObjectsWithTag("implementHit"));
 			g.Do("wait 2");
 			Put(g, "shotput", 0.3f);
-			Assert.True(Metres("AttemptTwo") < 17f);
-			Assert.Equal(red, Colour("AttemptTwo"));
+			Assert.True(Game.Metres("AttemptTwo") < 17f);
+			Assert.Equal(Game.Red, Game.Colour("AttemptTwo"));
 			g.Do("wait 2");
 			Put(g, "shotput", 0.3f);
 			Assert.Equal("P1 " + (best / 17f * 2000f).ToString("0000000"), Game.Text("Score"));
@@ -71,8 +57,8 @@ public class ThrowTests
 			float cameraZ = Camera.main.transform.position.z;
 			Put(g, "discus", 0.06f);
 			Assert.True(Camera.main.transform.position.z < cameraZ - 40f);
-			Assert.True(Metres("AttemptOne") > 50f);
-			Assert.Equal(green, Colour("AttemptOne"));
+			Assert.True(Game.Metres("AttemptOne") > 50f);
+			Assert.Equal(Game.Green, Game.Colour("AttemptOne"));
 		}
 	}
 
@@ -88,8 +74,8 @@ public class ThrowTests
 			g.Do("hand 0 0 -90", "wait 0.1");
 			Assert.True(AnimAthleteFunc.canThrowHammer);
 			g.Do("press", "wait 0.5", "release", "wait 5");
-			Assert.True(Metres("AttemptOne") > 65f);
-			Assert.Equal(green, Colour("AttemptOne"));
+			Assert.True(Game.Metres("AttemptOne") > 65f);
+			Assert.Equal(Game.Green, Game.Colour("AttemptOne"));
 		}
 	}
 
@@ -102,8 +88,8 @@ public class ThrowTests
 			g.Do("state Ham");
 			for (int i = 0; i < 11; i++) g.Do("anim HammerTurnEnd 0", "wait 0.3");
 			g.Do("wait 2");
-			Assert.True(Metres("AttemptOne") < 1f);
-			Assert.Equal(red, Colour("AttemptOne"));
+			Assert.True(Game.Metres("AttemptOne") < 1f);
+			Assert.Equal(Game.Red, Game.Colour("AttemptOne"));
 		}
 	}
 
@@ -122,7 +108,7 @@ public class ThrowTests
 			g.Do("release");
 			g.RunUp(0f, -2.5f, 6, 0.05f);
 			g.Do("press", "wait 0.5", "release", "wait 5");
-			Assert.True(Metres("AttemptOne") > 65f);
+			Assert.True(Game.Metres("AttemptOne") > 65f);
 		}
 	}
 
@@ -135,7 +121,7 @@ public class ThrowTests
 			g.Do("state Running");
 			g.RunUp(0f, -27f, 40, 0.06f);
 			Assert.Equal("0.00M", Game.Text("AttemptOne"));
-			Assert.Equal(red, Colour("AttemptOne"));
+			Assert.Equal(Game.Red, Game.Colour("AttemptOne"));
 			Assert.Contains("hit jav coll", g.Lines);
 		}
 	}

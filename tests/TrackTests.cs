@@ -5,14 +5,6 @@ using Xunit;
 
 public class TrackTests
 {
-	static readonly Color green = new Color(0f, 1f, 0f, 1f), red = new Color(1f, 0f, 0f, 1f);
-
-	// Taps until the runner crosses the line (the attempt slot or the game-over screen shows it).
-	static void RaceToTheLine(Game g, float every)
-	{
-		for (int i = 0; i < 2000 && finishline.startmyRace; i++) g.Taps(1, every);
-	}
-
 	static void ToGo(Game g)
 	{
 		for (int i = 0; i < 400 && !g.Lines.Contains("StartRace: GO"); i++) g.Do("wait 0.02");
@@ -32,16 +24,18 @@ public class TrackTests
 			ToGo(g);
 			int mark = g.Lines.IndexOf("StartRace: ON YOUR MARK"), set = g.Lines.IndexOf("StartRace: SET");
 			Assert.True(mark >= 0 && mark < set && set < g.Lines.IndexOf("StartRace: GO"));
-			float startZ = eventListener.myPlayer.transform.position.z;
+			float startZ = eventListener.myPlayer.transform.position.z, cameraZ = Camera.main.transform.position.z;
 			g.Taps(20, 0.06f);
 			Assert.True(Game.Find("Meter").transform.localScale.x > 0.2f);
 			Assert.True(eventListener.myPlayer.transform.position.z < startZ - 1f);
+			Assert.Equal(eventListener.myPlayer.transform.position.z - startZ, Camera.main.transform.position.z - cameraZ, 3);
+			Assert.True(Game.Find("CrowdNoise").GetComponent<AudioSource>().volume > 0.9f);
 			Assert.NotEqual("0.0", Game.Text("RaceTime"));
-			RaceToTheLine(g, 0.06f);
+			g.Race(0.06f);
 			float time = finishline.raceTime;
 			Assert.InRange(time, 5f, 14.99f);
 			Assert.Equal(time.ToString("f2") + "s", Game.Text("AttemptOne"));
-			Assert.Equal(green, Game.Find("AttemptOne").GetComponent<Text>().color);
+			Assert.Equal(Game.Green, Game.Colour("AttemptOne"));
 			Assert.Equal("P1 " + (14f / time * 2000f).ToString("0000000"), Game.Text("Score"));
 			g.Do("wait 2.5");
 			Assert.NotEqual("100m", eventListener.mEvent);
@@ -54,8 +48,7 @@ public class TrackTests
 		using (Game g = new Game())
 		{
 			g.Goto("100m");
-			ToGo(g);
-			RaceToTheLine(g, 0.25f);
+			g.Race(0.25f);
 			Assert.True(finishline.raceTime >= 15f);
 			Assert.True(gameOverScript.gameOver);
 			Assert.True(Game.Find("GameOverScreen").activeSelf);
@@ -70,7 +63,7 @@ public class TrackTests
 			g.Goto("100m");
 			g.Do("wait 0.5", "tap");
 			Assert.Contains("StartRace: FALSE START", g.Lines);
-			Assert.Equal(red, Game.Find("AttemptOne").GetComponent<Text>().color);
+			Assert.Equal(Game.Red, Game.Colour("AttemptOne"));
 			g.Lines.Clear();
 			g.Do("wait 2.1");
 			Assert.Equal("100m", eventListener.mEvent);
@@ -79,7 +72,7 @@ public class TrackTests
 			Assert.Contains("StartRace: GO", g.Lines);
 			g.Goto("100m");
 			g.Do("wait 0.5", "tap", "wait 2.1", "tap", "wait 2.1");
-			Assert.Equal(red, Game.Find("AttemptTwo").GetComponent<Text>().color);
+			Assert.Equal(Game.Red, Game.Colour("AttemptTwo"));
 			Assert.True(gameOverScript.gameOver);
 		}
 	}
@@ -91,8 +84,7 @@ public class TrackTests
 		using (Game g = new Game())
 		{
 			g.Goto("100m");
-			ToGo(g);
-			RaceToTheLine(g, 0.02f);
+			g.Race(0.02f);
 			Assert.True(finishline.raceTime < 9.58f);
 			Assert.Equal(finishline.raceTime, PlayerPrefs.GetFloat("100mWR"));
 			Assert.Equal(finishline.raceTime, PlayerPrefs.GetFloat("100mPR"));

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class GoogleProductTemplate
 {
-	public string SKU { get; internal set; }
+	internal string SKU { get; set; }
 	public string Title { get; internal set; }
 	public string Price { get; internal set; }
 

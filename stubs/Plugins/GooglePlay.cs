@@ -24,7 +24,7 @@ public class GP_LeaderboardResult : GooglePlayResult { }
 
 public class GooglePlayerTemplate
 {
-	public string playerId { get; internal set; }
+	internal string playerId { get; set; }
 	public string name { get; internal set; }
 }
 

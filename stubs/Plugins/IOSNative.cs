@@ -34,7 +34,6 @@ public class IOSStoreKitVerificationResponse
 
 public class IOSProductTemplate
 {
-	public string Id { get; internal set; }
 	public bool IsAvaliable { get; internal set; }
 }
 
@@ -51,7 +50,7 @@ public class IOSInAppPurchaseManager : ISN_Singleton<IOSInAppPurchaseManager>
 	{
 		Products = new List<IOSProductTemplate>();
 		foreach (GoogleProductTemplate p in GoogleProductTemplate.LoadAll())
-			Products.Add(new IOSProductTemplate { Id = p.SKU, IsAvaliable = true });
+			Products.Add(new IOSProductTemplate { IsAvaliable = true });
 		if (OnStoreKitInitComplete != null) OnStoreKitInitComplete(new ISN_Result { IsSucceeded = true });
 	}
 

@@ -46,10 +46,8 @@ namespace UnityEngine
 	{
 		public float pitch { get; set; } = 1f;
 		public float volume { get; set; } = 1f;
-		public bool isPlaying { get; private set; }
-
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}

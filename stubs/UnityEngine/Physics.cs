@@ -12,8 +12,7 @@ namespace UnityEngine
 	{
 		None = 0,
 		FreezePositionX = 2,
-		FreezePositionY = 4,
-		FreezePositionZ = 8
+		FreezePositionY = 4
 	}
 
 	public class Rigidbody : Component
@@ -82,11 +81,9 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = new Vector3(1f, 1f, 1f);
 
 		internal override Vector3 Extents { get { return size * 0.5f; } }
-		internal override Vector3 Center { get { return center; } }
 	}
 
 	public class SphereCollider : Collider
@@ -185,7 +182,6 @@ namespace UnityEngine
 				v = v * Math.Max(0f, 1f - body.drag * dt);
 				if ((body.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
 				if ((body.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
-				if ((body.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
 				body.velocity = v;
 				to = from + v * dt;
 			}

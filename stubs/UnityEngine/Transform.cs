@@ -13,7 +13,6 @@ namespace UnityEngine
 		Vector3 scale = new Vector3(1f, 1f, 1f);
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
 		public int childCount { get { return children.Count; } }
 
@@ -47,7 +46,7 @@ namespace UnityEngine
 			set { localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
 		}
 
-		public Quaternion rotation
+		internal Quaternion rotation
 		{
 			get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
 			set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
@@ -66,9 +65,9 @@ namespace UnityEngine
 			return new Vector3(v.x * s.x, v.y * s.y, v.z * s.z);
 		}
 
-		public Vector3 TransformPoint(Vector3 local) { return position + rotation * Scaled(local); }
+		internal Vector3 TransformPoint(Vector3 local) { return position + rotation * Scaled(local); }
 
-		public Vector3 InverseTransformPoint(Vector3 world)
+		internal Vector3 InverseTransformPoint(Vector3 world)
 		{
 			Vector3 v = Quaternion.Inverse(rotation) * (world - position);
 			Vector3 s = lossyScale;
