@@ -40,7 +40,9 @@ public class JumpTests
 	static void HighJump(Game g)
 	{
 		g.Do("state Running");
+		Assert.False(Game.Find("ActionOne").GetComponent<Image>().raycastTarget);
 		g.RunUp(4.5f, 0f, 25, 0.06f);
+		Assert.True(Game.Find("ActionOne").GetComponent<Image>().raycastTarget);
 		g.Do("press", "release", "state HighJumpTO", "wait 1", "press", "wait 0.6", "anim HighJumpFall 0", "state HighJumpComplete", "wait 3", "release");
 	}
 
