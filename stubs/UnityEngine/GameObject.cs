@@ -64,9 +64,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component
 		{
-			foreach (Component c in components)
-				if (c is T && !c.destroyed) return (T)c;
-			return null;
+			T[] found = GetComponents<T>();
+			return found.Length > 0 ? found[0] : null;
 		}
 
 		public T[] GetComponents<T>() where T : Component
@@ -157,10 +156,10 @@ namespace UnityEngine
 		}
 
 		// Instantiate's copy: the hierarchy, each component's fields, references inside it remapped.
-		internal GameObject CloneHierarchy(Transform parent)
+		internal GameObject CloneHierarchy()
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			GameObject clone = CopyTree(parent, map);
+			GameObject clone = CopyTree(null, map);
 			clone.name = name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{

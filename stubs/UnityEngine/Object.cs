@@ -41,8 +41,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			GameObject clone = source.CloneHierarchy(null);
+			GameObject clone = ((GameObject)original).CloneHierarchy();
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
 			clone.Activate();
