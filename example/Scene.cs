@@ -325,20 +325,11 @@ public class Scene
 		GameObject rig = Obj("HJGO", prefabs);
 		GameObject bar = Box("Bar", rig.transform, -1.7f, 1.76f, 0f, 0.1f, 0.1f, 6f, true, null);
 		bar.AddComponent<jointBroke>();
-		bar.AddComponent<barJoint>();
+		bar.AddComponent<FixedJoint>().breakForce = 1000f;
 		Box("BarClear", bar.transform, 0f, 3.15f, 0f, 0.1f, 6f, 6f, true, "highjumpOver");
 		Box("HJZone", rig.transform, -3.8f, 0.26f, 0f, 1f, 2f, 6f, true, "highjumpColl");
 		Box("Mat", rig.transform, 0.1f, -0.6f, 0f, 3.2f, 0.72f, 6f, false, "highjumpmat");
 		Box("Landing", rig.transform, 0.1f, 0.26f, 0f, 3.2f, 1f, 6f, true, "highjumpComplete");
 		l.HJGO = rig;
-	}
-}
-
-// The engine's part for the high jump bar's joint: it breaks when the athlete's body hits the bar.
-public class barJoint : MonoBehaviour
-{
-	void OnTriggerEnter(Collider other)
-	{
-		if (other.gameObject.tag == "Player") SendMessage("OnJointBreak", 1000f);
 	}
 }

@@ -106,7 +106,7 @@ public class GameCenterStart : MonoBehaviour {
 		// you should Awake ot Start once.
 
 		// set localize
-		if(SmartLocalization_Taltaren.signin == string.Empty)
+		if(string.IsNullOrEmpty(SmartLocalization_Taltaren.signin))
 		{
 			GPSignInSettings.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>().text = "SIGN IN";
 		}
@@ -138,7 +138,7 @@ public class GameCenterStart : MonoBehaviour {
 			}
 			else
 			{
-				if(SmartLocalization_Taltaren.signin == string.Empty)
+				if(string.IsNullOrEmpty(SmartLocalization_Taltaren.signin))
 				{
 					GPSignInSettings.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>().text = "SIGN IN";
 				}

@@ -10,6 +10,7 @@ public class GooglePlayTests
 		string prefs = System.IO.Path.GetTempFileName();
 		using (Game g = new Game())
 		{
+			Assert.Equal("SIGN IN", Game.Text("GPSignInLabel"));
 			g.Do("click GameCenter ConncetButtonPress");
 			Assert.Equal("SIGN OUT", Game.Text("GPSignInLabel"));
 			Assert.Equal(1, PlayerPrefs.GetInt("AndroidGP"));

@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics, kept plain: Rigidbodies fall under gravity and move by their
 // velocity; contacts are overlaps of axis-aligned boxes around the colliders. A trigger overlap
 // sends OnTriggerEnter (then OnTriggerStay); a moving body that would enter a solid collider stops
-// there and both sides get OnCollisionEnter.
+// there and both sides get OnCollisionEnter. A FixedJoint sends OnJointBreak(breakForce) to its
+// object when another object's Rigidbody first touches it.
 using System;
 using System.Collections.Generic;
 
@@ -108,6 +109,11 @@ namespace UnityEngine
 		public bool convex { get; set; }
 	}
 
+	public class FixedJoint : Component
+	{
+		public float breakForce = float.PositiveInfinity;
+	}
+
 	static class Physics
 	{
 		const float gravity = -9.81f;
@@ -143,6 +149,8 @@ namespace UnityEngine
 				{
 					Send(pair.Item1, "OnCollisionEnter", new Collision { gameObject = pair.Item2.gameObject });
 					Send(pair.Item2, "OnCollisionEnter", new Collision { gameObject = pair.Item1.gameObject });
+					Touched(pair.Item1, pair.Item2);
+					Touched(pair.Item2, pair.Item1);
 				}
 			blocked = nowBlocked;
 
@@ -159,6 +167,9 @@ namespace UnityEngine
 					string message = touching.Contains((a, b)) || touching.Contains((b, a)) ? "OnTriggerStay" : "OnTriggerEnter";
 					Send(a, message, b);
 					Send(b, message, a);
+					if (message != "OnTriggerEnter") continue;
+					Touched(a, b);
+					Touched(b, a);
 				}
 			}
 			touching = nowTouching;
@@ -225,6 +236,13 @@ namespace UnityEngine
 						hits.Add((own, other));
 			}
 			return hits;
+		}
+
+		static void Touched(Collider target, Collider other)
+		{
+			FixedJoint joint = target.gameObject.GetComponent<FixedJoint>();
+			Rigidbody body = other.Body;
+			if (joint != null && body != null && body.gameObject != target.gameObject) Send(target, "OnJointBreak", joint.breakForce);
 		}
 
 		static void Send(Collider target, string message, object argument)
