@@ -141,7 +141,7 @@ namespace UnityEngine
 			c.destroyed = true;
 		}
 
-		// A fresh start: no objects, time 0, no keys, empty PlayerPrefs.
+		// A fresh start: no objects, time 0, the same random rolls each time, no keys, empty PlayerPrefs.
 		public static void Reset()
 		{
 			objects = new List<GameObject>();
@@ -149,6 +149,7 @@ namespace UnityEngine
 			frame = 0;
 			fixedBacklog = 0;
 			Time.now = 0;
+			Random.source = new System.Random(0);
 			Time.timeScale = 1f;
 			Input.down.Clear();
 			Input.up.Clear();
