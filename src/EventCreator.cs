@@ -118,6 +118,15 @@ public class EventCreator : MonoBehaviour
         PlayerPrefs.SetInt("gems", 7777777);
 	}
 
+	void OnDestroy() {
+		finishline.endbool -= new finishline.endraceEventHandler (endRace);
+        finishline.endEvent -= new finishline.endeventtimeEventHandler(didQualify);
+        AnimAthleteFunc.fouled -= new AnimAthleteFunc.foultHandler(didQualify);
+        AnimAthleteFunc.actionFunc -= new AnimAthleteFunc.actionButtonandler(turnonAction);
+        AnimAthleteFunc.highJumpFall -= new AnimAthleteFunc.highJumpHandler(HJFalling);
+        gameOverScript.accessRetry -= new gameOverScript.retryEventHandler(nextEvent);
+	}
+
     public static bool practiceMode = false;
     public string practiceString;
 
@@ -1195,9 +1204,9 @@ public class EventCreator : MonoBehaviour
             // next event.
             if(didPlayerQualify == false){
                 if(throwAttempt > 1){
+                    scoring(false, storeBestEffort);
     	   			retryGame(true, true, currentGameScore);
                     resetSettings();
-                    scoring(false, storeBestEffort);
                     storeBestEffort = 0f;
                 }
 			} else {

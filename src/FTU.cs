@@ -23,6 +23,11 @@ public class FTU : MonoBehaviour
 		EventCreator.nextEventTUT += new EventCreator.nextEventHandler (currentEventFunc);
 	}
 
+	void OnDestroy ()
+	{
+		EventCreator.nextEventTUT -= new EventCreator.nextEventHandler (currentEventFunc);
+	}
+
 	// reset all the prefs saved values
 	public void resetTutorial ()
 	{

@@ -10,8 +10,8 @@ using System.Collections.Generic;
 public class GameCenterStart : MonoBehaviour {
 
 	/// <summary>
-	/// Static, so it survives scene reloads. The service events below are static too, and this flag
-	/// keeps them from being subscribed again each time a new instance wakes.
+	/// Static, as the service events below are. This flag keeps them from being subscribed twice;
+	/// OnDestroy removes them and clears it, so the instance of a reloaded scene subscribes its own.
 	/// </summary>
 	public static bool IsInitialized;
 	private string leaderboardId_100m = "leaderboard_100m";
@@ -98,7 +98,7 @@ public class GameCenterStart : MonoBehaviour {
  
 	/// <summary>
 	/// Sets up the sign-in button and panels on every load, but hooks the service callbacks only
-	/// once per app run.
+	/// while no other instance holds them.
 	/// </summary>
 	void Awake()
 	{
@@ -158,8 +158,21 @@ public class GameCenterStart : MonoBehaviour {
 		}
 
 		// This is outside the once-only guard, so every instance that wakes adds its own handler
-		// for event changes.
+		// for event changes; OnDestroy removes it.
 		EventCreator.currentEventString += new EventCreator.currenteventStringEventHandler(currentEventFunc);
+	}
+
+	void OnDestroy()
+	{
+		GooglePlayManager.ActionScoresListLoaded -= OnScoresListLoaded;
+		GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
+		GooglePlayConnection.ActionPlayerDisconnected -= OnPlayerDisconnected;
+		GooglePlayManager.ActionAchievementsLoaded -= OnAchievementsLoaded;
+		GameCenterManager.OnAuthFinished -= OnAuthFinished;
+		GooglePlayManager.ActionScoreSubmited -= OnScoreSubmited;
+		GooglePlayManager.ActionLeaderboardsLoaded -= OnLeaderBoardsLoaded;
+		EventCreator.currentEventString -= currentEventFunc;
+		IsInitialized = false;
 	}
 
 	/// <summary>
@@ -199,7 +212,9 @@ public class GameCenterStart : MonoBehaviour {
 	public void updateLeaderBoard(float score, string leaderBoardId)
 	{
 		// Adds a one-shot handler on each call. OnScoreSubmited removes itself after the first
-		// result, so each submit is logged once.
+		// result, so each submit is logged once; a call that submits nothing leaves it waiting, and
+		// the removal first keeps that from adding a second copy.
+		GooglePlayManager.ActionScoreSubmited -= OnScoreSubmited;
 		GooglePlayManager.ActionScoreSubmited += new System.Action<GP_LeaderboardResult> (OnScoreSubmited);
 
 		switch (leaderBoardId)

@@ -287,23 +287,32 @@ public void ChangetheLanguage(string language)
         
         languageManager.ChangeLanguage(PlayerPrefs.GetString("CurrentLanguage"));
 
-        // The handler is added after ChangeLanguage, so this instance misses the refresh that call
-        // triggers. Every call also stacks one more copy of the handler, and OnDestroy removes
-        // only one copy.
+        // The handler is added after ChangeLanguage; the copy from OnEnable already ran for it.
+        // It is removed first, so repeated calls keep one copy, which OnDisable removes.
+        languageManager.OnChangeLanguage -= OnChangeLanguage;
         languageManager.OnChangeLanguage += OnChangeLanguage;
 
     }
 
     /// <summary>
     /// HasInstance guards teardown so this does not create a fresh manager while the scene unloads
-    /// just to unsubscribe.
+    /// just to unsubscribe. OnEnable adds the handler again.
     /// </summary>
+    void OnDisable()
+    {
+        if (LanguageManager.HasInstance)
+        {
+            LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
+        }
+    }
+
     void OnDestroy()
     {
         if (LanguageManager.HasInstance)
         {
             LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
         }
+        ScrollRectSnap.myLocale -= new ScrollRectSnap.localHandler(changeLang);
     }
     
     /// <summary>

@@ -79,6 +79,16 @@ public class eventListener : MonoBehaviour {
 		EventCreator.myScore += setScoreUIString;
 	}
 
+	void OnDestroy () {
+		EventCreator.mySpeed -= speed;
+		EventCreator.startbool -= raceStarting;
+		EventCreator.readysetstring -= UIRace;
+		EventCreator.currentEventString -= currentEventFunc;
+
+		EventCreator.thisQualFunc -= setQualifyUIString;
+		EventCreator.myScore -= setScoreUIString;
+	}
+
 	/// <summary>
 	/// Each press moves the bar one 0.05 step, only inside highjumpMin..highjumpMax, and moves the
 	/// visible bar by HJHeightAdj so the model matches the value.
@@ -123,8 +133,13 @@ public class eventListener : MonoBehaviour {
 			destroyCPURunners ();
 		}
 
-		// The main menu spawns no player, so nothing after this point runs for it.
+		// The main menu spawns no player: it resets the title, view and start text here, and
+		// nothing after this point runs for it.
 		if (myEventString == "mainmenu") {
+			mainEventTXT.text = "Main Menu";
+			throwPowerOff = false;
+			Camera.main.fieldOfView = 60f;
+			startRaceUI.text = string.Empty;
 			return;
 		}
 		myPlayer = (GameObject)Instantiate (myPrefab, PlayerPos.transform.FindChild (myEventString).position, Quaternion.Euler(PlayerPos.transform.FindChild (myEventString).eulerAngles));
@@ -135,8 +150,9 @@ public class eventListener : MonoBehaviour {
 		myAnimator = myPlayer.GetComponent<Animator> ();
 		ikObject = myPlayer.transform.Find ("Root_jnt/ikLimb").gameObject;
 
-		// Hurdles only stay for the 110m; every other event clears them.
-		if (mEvent != "110m") {
+		// Hurdles only stay for the 110m, unless its rivals and their hurdles are spawned again;
+		// every other event clears them.
+		if (mEvent != "110m" || (EventCreator.falseCount == -1 && EventCreator.practiceMode == false)) {
 			GameObject[] hurdlesArray = GameObject.FindGameObjectsWithTag ("Hurdles");
 
 			if (hurdlesArray != null) {
@@ -165,6 +181,9 @@ public class eventListener : MonoBehaviour {
 			mainEventTXT.text = SmartLocalization_Taltaren.hurdles;
 			throwPowerOff = false;
 
+			if (hurdlesStore != null) {
+				Destroy (hurdlesStore);
+			}
 			GameObject hurdlesStoreClone = (GameObject)Instantiate (hurdles, new Vector3 (2166.88f, 17.11f, -19501.2f), Quaternion.identity);
 			hurdlesStore = hurdlesStoreClone;
 			ikObject.SetActive (false);
@@ -352,20 +371,20 @@ public class eventListener : MonoBehaviour {
 
 			HJStore = newHJStore;
 
-			// Starting bar height depends on masterLevel; the prefab bar is raised by 4 or 6
-			// HJHeightAdj steps so it matches 2.2 or 2.4.
+			// Starting bar height depends on masterLevel; the prefab bar is raised by 8 or 12
+			// HJHeightAdj steps of 0.05 so it matches 2.2 or 2.4.
 			if (EventCreator.masterLevel == 0) {
 				HJHeightFLT = 1.8f;
 			}
 
 			if (EventCreator.masterLevel == 1) {
 				HJHeightFLT = 2.2f;
-				HJStore.transform.GetChild (0).position = new Vector3 (HJStore.transform.GetChild (0).position.x, HJStore.transform.GetChild (0).position.y + (HJHeightAdj * 4), HJStore.transform.GetChild (0).position.z);
+				HJStore.transform.GetChild (0).position = new Vector3 (HJStore.transform.GetChild (0).position.x, HJStore.transform.GetChild (0).position.y + (HJHeightAdj * 8), HJStore.transform.GetChild (0).position.z);
 			}
 
 			if (EventCreator.masterLevel > 1) {
 				HJHeightFLT = 2.4f;
-				HJStore.transform.GetChild (0).position = new Vector3 (HJStore.transform.GetChild (0).position.x, HJStore.transform.GetChild (0).position.y + (HJHeightAdj * 6), HJStore.transform.GetChild (0).position.z);
+				HJStore.transform.GetChild (0).position = new Vector3 (HJStore.transform.GetChild (0).position.x, HJStore.transform.GetChild (0).position.y + (HJHeightAdj * 12), HJStore.transform.GetChild (0).position.z);
 			}
 
 			HJHeightFunc (HJHeightFLT);
@@ -389,10 +408,6 @@ public class eventListener : MonoBehaviour {
 			break;
 
 		case "mainmenu":
-			mainEventTXT.text = "Main Menu";
-			throwPowerOff = false;
-			Camera.main.fieldOfView = 60f;
-			startRaceUI.text = string.Empty;
 			print ("Incorrect intelligence level.");
 			break;
 

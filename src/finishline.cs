@@ -388,6 +388,18 @@ public class finishline : MonoBehaviour {
 		
 		gameOverScript.resetAttemptUI += new gameOverScript.resetAttemptUIHandler(resetAttempts);
 		EventCreator.falseStartCountFunc += new EventCreator.falseStarteventEventHandler(attemptColor);
+		PREvent0 = PlayerPrefs.GetFloat("100mPR");
+		PREvent7 = PlayerPrefs.GetFloat("110mPR");
+	}
+
+	void OnDestroy() {
+		EventCreator.startbool -= raceStarting;
+		EventCreator.currentEventString -= currentEventFunc;
+		throwingEventListener.thisDistance -= new throwingEventListener.throwDistanceEventHandler(throwDis);
+		eventListener.HJHeightFunc -= new eventListener.HJHeightHandler(HJString);
+		AnimAthleteFunc.highJumpFinished -= new AnimAthleteFunc.highJumpEndHandler(throwDis);
+		gameOverScript.resetAttemptUI -= new gameOverScript.resetAttemptUIHandler(resetAttempts);
+		EventCreator.falseStartCountFunc -= new EventCreator.falseStarteventEventHandler(attemptColor);
 	}
 	//*************************
 	
@@ -468,9 +480,6 @@ public class finishline : MonoBehaviour {
 				// achievement call therefore repeats on every attempt at or above it. High jump
 				// and long jump accept a tie, while the throws must beat it.
 				if(myDist >= WREvent6) { 
-					PlayerPrefs.SetFloat("hjWR", myDist);
-					myWRTXT.text = PlayerPrefs.GetFloat("hjWR").ToString("f2") + "M";
-					
 					GameCenterStart.highjumpWRAchievement();
 					
 					if(myDist >= PlayerPrefs.GetFloat("hjWR")) { 
@@ -509,9 +518,6 @@ public class finishline : MonoBehaviour {
 			if(EventCreator.practiceMode == false) {
 				
 				if(myDist >= WREvent5) { 
-					PlayerPrefs.SetFloat("ljWR", myDist);
-					myWRTXT.text = PlayerPrefs.GetFloat("ljWR").ToString("f2") + "M";
-					
 					GameCenterStart.longjumpWRAchievement();
 					
 					if(myDist >= PlayerPrefs.GetFloat("ljWR")) { 
@@ -547,9 +553,6 @@ public class finishline : MonoBehaviour {
 			if(EventCreator.practiceMode == false) {
 				
 				if(myDist > WREvent4) { 
-					PlayerPrefs.SetFloat("javelinWR", myDist);
-					myWRTXT.text = PlayerPrefs.GetFloat("javelinWR").ToString("f2") + "M";
-					
 					GameCenterStart.javelinWRAchievement();
 					
 					if(myDist >= PlayerPrefs.GetFloat("javelinWR")) { 
@@ -585,9 +588,6 @@ public class finishline : MonoBehaviour {
 			if(EventCreator.practiceMode == false) {
 				
 				if(myDist > WREvent3) { 
-					PlayerPrefs.SetFloat("hammerWR", myDist);
-					myWRTXT.text = PlayerPrefs.GetFloat("hammerWR").ToString("f2") + "M";
-					
 					GameCenterStart.hammerWRAchievement();
 					
 					if(myDist >= PlayerPrefs.GetFloat("hammerWR")) { 
@@ -623,9 +623,6 @@ public class finishline : MonoBehaviour {
 			if(EventCreator.practiceMode == false) {
 				
 				if(myDist > WREvent2) { 
-					PlayerPrefs.SetFloat("discusWR", myDist);
-					myWRTXT.text = PlayerPrefs.GetFloat("discusWR").ToString("f2") + "M";
-					
 					GameCenterStart.discusWRAchievement();
 					
 					if(myDist >= PlayerPrefs.GetFloat("discusWR")) { 
@@ -661,9 +658,6 @@ public class finishline : MonoBehaviour {
 			if(EventCreator.practiceMode == false) {
 				
 				if(myDist > WREvent1) { 
-					PlayerPrefs.SetFloat("shotputWR", myDist);
-					myWRTXT.text = PlayerPrefs.GetFloat("shotputWR").ToString("f2") + "M";
-					
 					GameCenterStart.shotputWRAchievement();
 					
 					if(myDist >= PlayerPrefs.GetFloat("shotputWR")) { 
@@ -710,21 +704,18 @@ public class finishline : MonoBehaviour {
 				
 				if(localEvent == "100m") {
 					if(EventCreator.practiceMode == false) {
-						// A lower time is better. A record of 0 counts as no record, so any finish
-						// sets it.
+						// A lower time is better. A record of 0, in the inspector or saved, counts as
+						// no record; the saved one is replaced only by a faster time.
 						if(raceTime < WREvent0 || WREvent0 == 0) { 
-							PlayerPrefs.SetFloat("100mWR", raceTime);
-							myWRTXT.text = PlayerPrefs.GetFloat("100mWR").ToString("f2") + "s";
-							
 							GameCenterStart.sprintWRAchievement();
 							
-							if(raceTime >= PlayerPrefs.GetFloat("100mWR")) { 
+							if(raceTime <= PlayerPrefs.GetFloat("100mWR") || PlayerPrefs.GetFloat("100mWR") == 0) { 
 								PlayerPrefs.SetFloat("100mWR", raceTime);
 								myWRTXT.text = PlayerPrefs.GetFloat("100mWR").ToString("f2") + "s";
 							}
 						}	
 						
-						// The field starts at 0, meaning no time yet, and is set only here.
+						// The field holds the saved best from Awake; 0 means no time yet.
 						if(raceTime < PREvent0 || PREvent0 == 0) { 
 							PREvent0 = raceTime;
 							PlayerPrefs.SetFloat("100mPR", raceTime);
@@ -753,12 +744,9 @@ public class finishline : MonoBehaviour {
 				if(localEvent == "110m") {
 					if(EventCreator.practiceMode == false) {
 						if(raceTime < WREvent7 || WREvent7 == 0) { 
-							PlayerPrefs.SetFloat("110mWR", raceTime);
-							myWRTXT.text = PlayerPrefs.GetFloat("110mWR").ToString("f2") + "s";
-							
 							GameCenterStart.hurdleWRAchievement();
 							
-							if(raceTime >= PlayerPrefs.GetFloat("110mWR")) { 
+							if(raceTime <= PlayerPrefs.GetFloat("110mWR") || PlayerPrefs.GetFloat("110mWR") == 0) { 
 								PlayerPrefs.SetFloat("110mWR", raceTime);
 								myWRTXT.text = PlayerPrefs.GetFloat("110mWR").ToString("f2") + "s";
 							}

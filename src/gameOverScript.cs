@@ -34,6 +34,11 @@ public class gameOverScript : MonoBehaviour {
 		BAInAppPurchase.myPurchase += new BAInAppPurchase.realPurchEventHandler(updateGems);
 	}
 
+	void OnDestroy () {
+		EventCreator.retryGame -= new EventCreator.retryEventHandler(showGameOver);
+		BAInAppPurchase.myPurchase -= new BAInAppPurchase.realPurchEventHandler(updateGems);
+	}
+
 	// vid asks for a video continue; no ad service is part of the game, so it is not offered.
 	void showGameOver(bool gem, bool vid, float finalscore) {
 		gameOver = true;

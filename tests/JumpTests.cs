@@ -36,6 +36,22 @@ public class JumpTests
 		}
 	}
 
+	[Fact]
+	public void AJumpPastTheRecordButShortOfTheSavedOneKeepsTheSavedOne()
+	{
+		using (Game g = new Game(() => PlayerPrefs.SetFloat("ljWR", 9.5f)))
+		{
+			Game.Find("FinishLine").GetComponent<finishline>().WREvent5 = 5f;
+			g.Goto("longjump");
+			g.Do("state Running");
+			g.RunUp(0f, -29f, 50, 0.06f);
+			g.Do("press", "wait 0.5", "release", "wait 3");
+			Assert.InRange(Game.Metres("AttemptOne"), 6f, 9f);
+			Assert.Equal(9.5f, PlayerPrefs.GetFloat("ljWR"));
+			Assert.Equal("9.50M", Game.Text("Record"));
+		}
+	}
+
 	// Runs to the take-off zone, takes off, rises for a second, then is pushed over the bar and falls.
 	static void HighJump(Game g)
 	{
@@ -61,6 +77,21 @@ public class JumpTests
 			Assert.Equal("1.50M", Game.Text("AttemptOne"));
 			for (int i = 0; i < 30; i++) g.Do("click EventListener HighJumpLift true");
 			Assert.Equal("2.50M", Game.Text("AttemptOne"));
+		}
+	}
+
+	[Fact]
+	public void TheSecondRoundStartsTheBarAt220()
+	{
+		using (Game g = new Game())
+		{
+			g.Goto("highjump");
+			float y = GameObject.FindGameObjectWithTag("highjumpOver").transform.parent.position.y;
+			g.Goto("discus");
+			for (int i = 0; i < 30 && (EventCreator.masterLevel == 0 || eventListener.mEvent != "highjump"); i++) g.Do("key RightArrow");
+			g.Do("wait 0.1");
+			Assert.Equal("2.20M", Game.Text("AttemptOne"));
+			Assert.Equal(y + 8 * 0.3f, GameObject.FindGameObjectWithTag("highjumpOver").transform.parent.position.y, 3);
 		}
 	}
 

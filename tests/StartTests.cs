@@ -18,6 +18,21 @@ public class StartTests
 	}
 
 	[Fact]
+	public void AReloadedSceneSignsInAndPlaysOnItsOwnObjects()
+	{
+		using (Game g = new Game())
+		{
+			Object.Destroy(g.Host.scene.root);
+			g.Do("wait 0.1");
+			Host.Start(g.Lines.Add, null).Run("wait 0.1");
+			g.Do("click GameCenter ConncetButtonPress");
+			Assert.Equal("SIGN OUT", Game.Text("GPSignInLabel"));
+			g.Goto("100m");
+			Assert.Equal("100m", Game.Text("EventName"));
+		}
+	}
+
+	[Fact]
 	public void AnAnswersEventArrivesAtTheJavaAnswersInstance()
 	{
 		AnswersSharedInstanceJavaObject answers = new AnswersSharedInstanceJavaObject();

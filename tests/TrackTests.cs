@@ -99,6 +99,20 @@ public class TrackTests
 		}
 	}
 
+	[Fact]
+	public void ASlowerTimeKeepsTheFasterSavedRecordAndBest()
+	{
+		using (Game g = new Game(() => { PlayerPrefs.SetFloat("100mWR", 5f); PlayerPrefs.SetFloat("100mPR", 5f); }))
+		{
+			g.Goto("100m");
+			g.Race(0.04f);
+			Assert.InRange(finishline.raceTime, 5.01f, 9.57f);
+			Assert.Equal(5f, PlayerPrefs.GetFloat("100mWR"));
+			Assert.Equal(5f, PlayerPrefs.GetFloat("100mPR"));
+			Assert.Equal("5.00s", Game.Text("PersonalBest"));
+		}
+	}
+
 	class JumpProbe : MonoBehaviour
 	{
 		public int jumps;
@@ -121,6 +135,21 @@ public class TrackTests
 			Assert.Equal(18.2f, eventListener.myPlayer.transform.position.y, 3);
 			g.Do("wait 14");
 			Assert.Equal(10, rival.jumps);
+		}
+	}
+
+	[Fact]
+	public void EnteringTheHurdlesAgainKeepsOneSetOfHurdles()
+	{
+		using (Game g = new Game())
+		{
+			g.Goto("110m");
+			g.Do("wait 0.5", "tap", "wait 2.2");
+			Assert.Equal(4, GameObject.FindGameObjectsWithTag("Hurdles").Length);
+			g.Race(0.25f);
+			Assert.True(gameOverScript.gameOver);
+			g.Do("click GameOver continueWithGems", "wait 0.1");
+			Assert.Equal(4, GameObject.FindGameObjectsWithTag("Hurdles").Length);
 		}
 	}
 }
