@@ -49,18 +49,18 @@ public class AnimAthleteFunc : MonoBehaviour
 
     public static event impStartHandler startPos;
 
-    public delegate void buddyEndHandler(Vector3 endPos);
+    public delegate void impEndHandler(Vector3 endPos);
 
-    public static event buddyEndHandler endPos;
+    public static event impEndHandler endPos;
 
-    public delegate void foultHandler(float qualify);
+    public delegate void foulHandler(float qualify);
 
-    public static event foultHandler fouled;
+    public static event foulHandler fouled;
 
-    public delegate void actionButtonandler(bool action);
+    public delegate void actionButtonHandler(bool action);
     // shows the action button
 
-    public static event actionButtonandler actionFunc;
+    public static event actionButtonHandler actionFunc;
 
     public delegate void highJumpHandler(bool HJFall);
 

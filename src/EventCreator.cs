@@ -91,8 +91,8 @@ public class EventCreator : MonoBehaviour
 	void Awake() {
 		finishline.endbool += new finishline.endraceEventHandler (endRace);
         finishline.endEvent += new finishline.endeventtimeEventHandler(didQualify);
-        AnimAthleteFunc.fouled += new AnimAthleteFunc.foultHandler(didQualify);
-        AnimAthleteFunc.actionFunc += new AnimAthleteFunc.actionButtonandler(turnonAction);
+        AnimAthleteFunc.fouled += new AnimAthleteFunc.foulHandler(didQualify);
+        AnimAthleteFunc.actionFunc += new AnimAthleteFunc.actionButtonHandler(turnonAction);
         AnimAthleteFunc.highJumpFall += new AnimAthleteFunc.highJumpHandler(HJFalling);
         gameOverScript.accessRetry += new gameOverScript.retryEventHandler(nextEvent);
         currentGameScore = 0f;
@@ -121,8 +121,8 @@ public class EventCreator : MonoBehaviour
 	void OnDestroy() {
 		finishline.endbool -= new finishline.endraceEventHandler (endRace);
         finishline.endEvent -= new finishline.endeventtimeEventHandler(didQualify);
-        AnimAthleteFunc.fouled -= new AnimAthleteFunc.foultHandler(didQualify);
-        AnimAthleteFunc.actionFunc -= new AnimAthleteFunc.actionButtonandler(turnonAction);
+        AnimAthleteFunc.fouled -= new AnimAthleteFunc.foulHandler(didQualify);
+        AnimAthleteFunc.actionFunc -= new AnimAthleteFunc.actionButtonHandler(turnonAction);
         AnimAthleteFunc.highJumpFall -= new AnimAthleteFunc.highJumpHandler(HJFalling);
         gameOverScript.accessRetry -= new gameOverScript.retryEventHandler(nextEvent);
 	}

@@ -14,12 +14,12 @@ public class throwingEventListener : MonoBehaviour {
 
 	void OnEnable () {
 		AnimAthleteFunc.startPos += new AnimAthleteFunc.impStartHandler(setStart);
-		AnimAthleteFunc.endPos += new AnimAthleteFunc.buddyEndHandler(landed);
+		AnimAthleteFunc.endPos += new AnimAthleteFunc.impEndHandler(landed);
 	}
 
 	void OnDisable () {
 		AnimAthleteFunc.startPos -= new AnimAthleteFunc.impStartHandler(setStart);
-		AnimAthleteFunc.endPos -= new AnimAthleteFunc.buddyEndHandler(landed);
+		AnimAthleteFunc.endPos -= new AnimAthleteFunc.impEndHandler(landed);
 	}
 
 	void setStart(Vector3 stPos) {
