@@ -137,7 +137,7 @@ public class AnimAthleteFunc : MonoBehaviour
             crowd = GameObject.Find("CrowdNoise");
             // Eases timeScale and both pitches from 1 down to 0.2 over 0.3. The discus eases down
             // to 0.15.
-            LeanTween.value(gameObject, updateValueExampleCallback, 1.0f, 0.2f, 0.3f).setEase(LeanTweenType.easeInCirc);
+            LeanTween.value(gameObject, updateSlowMotion, 1.0f, 0.2f, 0.3f).setEase(LeanTweenType.easeInCirc);
         }
     }
 
@@ -153,11 +153,11 @@ public class AnimAthleteFunc : MonoBehaviour
             hitSpeed = true;
             gameMus = GameObject.Find("GameMusic");
             crowd = GameObject.Find("CrowdNoise");
-            LeanTween.value(gameObject, updateValueExampleCallback, 1.0f, 0.15f, 0.3f).setEase(LeanTweenType.easeInCirc);
+            LeanTween.value(gameObject, updateSlowMotion, 1.0f, 0.15f, 0.3f).setEase(LeanTweenType.easeInCirc);
         }
     }
 
-    void updateValueExampleCallback(float val, float ratio)
+    void updateSlowMotion(float val, float ratio)
     {
         // A throw clears hitSpeed, so a slow-motion tween that is still running after release
         // stops writing timeScale and pitch instead of pulling time back down.

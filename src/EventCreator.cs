@@ -591,7 +591,7 @@ public class EventCreator : MonoBehaviour
     /// </summary>
     public void HJFalling(bool HJFall) {
         HJFalls = true;
-        LeanTween.value(gameObject, updateValueExampleCallback, HJjumpHeight, 15.2f, 2f).setEase(LeanTweenType.easeInQuad);
+        LeanTween.value(gameObject, updateHJHeight, HJjumpHeight, 15.2f, 2f).setEase(LeanTweenType.easeInQuad);
     }
     
     /// <summary>
@@ -1426,7 +1426,7 @@ public class EventCreator : MonoBehaviour
     /// Tween callback for the high jump fall. It only records the height, and HJUpdate applies it
     /// to the athlete.
     /// </summary>
-    void updateValueExampleCallback(float val, float ratio) {
+    void updateHJHeight(float val, float ratio) {
         HJHeight = val;
 	}
 }
