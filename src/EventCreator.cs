@@ -1236,25 +1236,25 @@ public class EventCreator : MonoBehaviour
 	}
 
     public void destroyImplements() {
-        GameObject[] objBouquets = GameObject.FindGameObjectsWithTag("implement");
+        GameObject[] implements = GameObject.FindGameObjectsWithTag("implement");
 
-        if (objBouquets == null) {
+        if (implements == null) {
             return;
         }
 
-        foreach (GameObject obj in objBouquets) {
+        foreach (GameObject obj in implements) {
             Destroy(obj);
         }
     }
 
     public void destroyMarks() {
-        GameObject[] objBouquets = GameObject.FindGameObjectsWithTag("implementHit");
+        GameObject[] marks = GameObject.FindGameObjectsWithTag("implementHit");
 
-        if (objBouquets == null) {
+        if (marks == null) {
             return;
         }
 
-        foreach (GameObject obj in objBouquets) {
+        foreach (GameObject obj in marks) {
             Destroy(obj);
         }
     }

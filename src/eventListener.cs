@@ -157,8 +157,8 @@ public class eventListener : MonoBehaviour {
 
 			if (hurdlesArray != null) {
 
-				foreach (GameObject hurdleNumber in hurdlesArray) {
-					Destroy (hurdleNumber);
+				foreach (GameObject hurdle in hurdlesArray) {
+					Destroy (hurdle);
 				}
 			}
 		}
@@ -498,8 +498,8 @@ public class eventListener : MonoBehaviour {
 
 		if (cpuArray != null) {
 
-			foreach (GameObject cpuNumber in cpuArray) {
-				Destroy (cpuNumber);
+			foreach (GameObject cpu in cpuArray) {
+				Destroy (cpu);
 			}
 		}
 	}
