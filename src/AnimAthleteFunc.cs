@@ -297,9 +297,6 @@ public class AnimAthleteFunc : MonoBehaviour
 
             print("EventCreator Right: " + EventCreator.myArrowDirect.right);
 
-            float getAngle = EventCreator.myArrowDirect.right.y;
-            getAngle = Mathf.Clamp(getAngle, .2f, 0.9f);
-
              discus.GetComponent<Rigidbody>().velocity = new Vector3(myStartTrans.forward.x * -(eventListener.playerSpeed * discForce * newDistZ), newDistY * (eventListener.playerSpeed * discForce), myStartTrans.forward.z * newDistZ * -(eventListener.playerSpeed * discForce));
              
 
@@ -424,9 +421,6 @@ public class AnimAthleteFunc : MonoBehaviour
             hammer.GetComponent<Rigidbody>().mass = 7.26f;
 
             startPos(transform.position);
-
-            float newDistX = hammerangle.localEulerAngles.z;
-            newDistX = Mathf.Clamp(newDistX, 0f, 70f);
 
             float newDistY = EventCreator.myArrowDirect.localEulerAngles.z / 90f;
             float newDistZ = 1f - EventCreator.myArrowDirect.localEulerAngles.z / 90f;
@@ -626,9 +620,6 @@ public class AnimAthleteFunc : MonoBehaviour
         longjumped = true;
 
 
-        float newDistX = throwangle.localEulerAngles.z;
-        newDistX = Mathf.Clamp(newDistX, 15f, 75f);
-
         float newDistY = EventCreator.myArrowDirect.localEulerAngles.z / 90f;
         float newDistZ = 1f - EventCreator.myArrowDirect.localEulerAngles.z / 90f;
         newDistZ = Mathf.Clamp(newDistZ, .1f, 0.6f);
@@ -724,7 +715,7 @@ public class AnimAthleteFunc : MonoBehaviour
             GetComponent<Animator>().SetBool("longjumpland", true);
 
             // The spawn height is fixed. Only x and z follow the athlete.
-            GameObject sandie = Instantiate(sand, new Vector3(transform.position.x, 16.28164f, transform.position.z), Quaternion.identity) as GameObject;
+            Instantiate(sand, new Vector3(transform.position.x, 16.28164f, transform.position.z), Quaternion.identity);
 
             endPos(transform.position);
 

@@ -173,7 +173,7 @@ public class eventListener : MonoBehaviour {
 
 				for (int i = 0; i < cpuPos.transform.childCount; i++) {
 					GameObject cpuRunnerClone = (GameObject)Instantiate (cpuRunner, cpuPos.transform.GetChild(i).position, Quaternion.Euler (cpuPos.transform.GetChild (i).eulerAngles));
-					GameObject hurdlesClone = (GameObject)Instantiate (hurdles, new Vector3 (cpuPos.transform.GetChild (i).position.x, 17.11f, -19501.2f), Quaternion.identity);
+					Instantiate (hurdles, new Vector3 (cpuPos.transform.GetChild (i).position.x, 17.11f, -19501.2f), Quaternion.identity);
 					cpuRunnerClone.SendMessage ("myHurdles");
 				}
 
@@ -184,8 +184,7 @@ public class eventListener : MonoBehaviour {
 			if (hurdlesStore != null) {
 				Destroy (hurdlesStore);
 			}
-			GameObject hurdlesStoreClone = (GameObject)Instantiate (hurdles, new Vector3 (2166.88f, 17.11f, -19501.2f), Quaternion.identity);
-			hurdlesStore = hurdlesStoreClone;
+			hurdlesStore = (GameObject)Instantiate (hurdles, new Vector3 (2166.88f, 17.11f, -19501.2f), Quaternion.identity);
 			ikObject.SetActive (false);
 
 			// Stopping coroutines cancels any countdown from the previous event before the meter
@@ -314,7 +313,7 @@ public class eventListener : MonoBehaviour {
 				destroyCPURunners ();
 
 				for (int i = 0; i < cpuPos.transform.childCount; i++) {
-					GameObject cpuRunnerClone = (GameObject)Instantiate (cpuRunner, cpuPos.transform.GetChild(i).position, Quaternion.Euler (cpuPos.transform.GetChild (i).eulerAngles));
+					Instantiate (cpuRunner, cpuPos.transform.GetChild(i).position, Quaternion.Euler (cpuPos.transform.GetChild (i).eulerAngles));
 				}
 
 			}
@@ -367,9 +366,7 @@ public class eventListener : MonoBehaviour {
 				Destroy (HJStore);
 			}
 			
-			GameObject newHJStore = (GameObject)Instantiate (HJGO, new Vector3 (2234.3f, 17.24f, -19584.65f), Quaternion.Euler(0f, -1.9709f, 0f));
-
-			HJStore = newHJStore;
+			HJStore = (GameObject)Instantiate (HJGO, new Vector3 (2234.3f, 17.24f, -19584.65f), Quaternion.Euler(0f, -1.9709f, 0f));
 
 			// Starting bar height depends on masterLevel; the prefab bar is raised by 8 or 12
 			// HJHeightAdj steps of 0.05 so it matches 2.2 or 2.4.
